@@ -12,7 +12,7 @@ namespace KEdPinmeServer
         public static ServiceHost Abrir(int puerto)
         {
             ServiceHost host = new ServiceHost(typeof(KEdPinmeServicio));
-            host.AddServiceEndpoint(typeof(IKEdPinmeWCF), new NetTcpBinding(SecurityMode.None), "net.tcp://localhost:" + puerto + "/" + typeof(IKEdPinmeWCF).Name);
+            host.AddServiceEndpoint(typeof(IKEdPinmeWCF), new NetTcpBinding(SecurityMode.Transport), "net.tcp://localhost:" + puerto + "/" + typeof(IKEdPinmeWCF).Name);
             host.Open();
             return host;
         }
