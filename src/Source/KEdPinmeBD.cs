@@ -14,8 +14,8 @@ namespace KEdPinmeBD
         object g_data_in;
         object g_data_out;
         string g_Txterror;
-        string g_valueA;
-        string g_valueB;
+        string g_servidor;
+        string g_puerto;
 
         #region constructor
         public KEdPinme()
@@ -26,7 +26,7 @@ namespace KEdPinmeBD
         #region Methods APPserver
         private void InicializaServer()
         {
-            this.Set_Appserver(g_valueA, g_valueB);
+            this.Set_Appserver(g_servidor, g_puerto);
             int E = this.ProgramLogin(g_data_in, out g_data_out, out g_Txterror);
 
             if (E == 1)
@@ -39,8 +39,8 @@ namespace KEdPinmeBD
         public void Set_Appserver(string valueA, string valueB)
         {
 
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_servidor = valueA;
+            g_puerto = valueB;
 
             this.com = new ServiceWrapper<IKEdPinmeWCF>(valueA, valueB).Channel;
 
