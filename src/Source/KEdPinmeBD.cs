@@ -251,10 +251,8 @@ namespace KEdPinmeBD
             try
             {
                 g_data_in = p_data_in;
-                object[] datain;
-                datain = (object[])p_data_in;
                 object[] out_;
-                int resp = this.com.ProgramLogin(datain, out out_, out p_txtError);
+                int resp = this.com.ProgramLogin((object[])p_data_in, out out_, out p_txtError);
                 p_data_out = out_;
                 return resp;
             }
@@ -367,10 +365,8 @@ namespace KEdPinmeBD
         {
             try
             {
-                object[] pArrPrograma2;
-                pArrPrograma2 = (object[])pArrPrograma;
                 object[] out_;
-                this.com.BuscarPathProgramaArreglo(pArrPrograma2, pStParams, pStTipUsua, pStCodUsua, out out_);
+                this.com.BuscarPathProgramaArreglo((object[])pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out out_);
                 pDataOUT = out_;
             }
             catch (FaultException ex)
@@ -395,10 +391,7 @@ namespace KEdPinmeBD
         {
             try
             {
-                object[] pDataIN2;
-                pDataIN2 = (object[])pDataIN;
-                int IntRMT = this.com.GenerarRMT(pDataIN2);
-                return IntRMT;
+                return this.com.GenerarRMT((object[])pDataIN);
             }
             catch (FaultException ex)
             {
@@ -422,9 +415,7 @@ namespace KEdPinmeBD
         {
             try
             {
-                object[] pDataIN2;
-                pDataIN2 = (object[])pDataIN;
-                this.com.AsignaEmpresa(pDataIN2);
+                this.com.AsignaEmpresa((object[])pDataIN);
             }
             catch (FaultException ex)
             {
@@ -485,10 +476,8 @@ namespace KEdPinmeBD
         {
             try
             {
-                object[] pDataIN2;
                 object[] pDataOUT2;
-                pDataIN2 = (object[])pDataIn;
-                int ret = this.com.Procesar(pDataIN2, out pDataOUT2, out pStError);
+                int ret = this.com.Procesar((object[])pDataIn, out pDataOUT2, out pStError);
                 pDataOut = pDataOUT2;
                 return ret;
             }
